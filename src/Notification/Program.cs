@@ -15,7 +15,7 @@ namespace Notify
 		private static void Main(string[] args)
 		{
 			// Exit if the app isn't running in User Interactive mode...
-			if (!Environment.UserInteractive)
+			if (!Environment.UserInteractive && (Type.GetType("Mono.Runtime") == null || string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY"))))
 				return;
 
 			// Make sure we aren't already running...
